@@ -13,7 +13,7 @@ public class ArrowShot : ScriptedCard
         base.OnCast(By);
 
         // Deals a fixed 5 damage to the caster's opponent.
-        FindObjectOfType<LifeManager>().DeductHealth(By == Manager.Turn.PlayerTurn ? Manager.Turn.EnemyTurn : Manager.Turn.PlayerTurn, 5);
+        FindObjectOfType<LifeManager>().DeductHealth(By == Manager.Turn.PlayerTurn ? Manager.Turn.ComputerTurn : Manager.Turn.PlayerTurn, 5);
         GetComponent<AudioSource>().PlayOneShot(Sound);
         // The 0.6-second delay lets the sound start before the card is removed.
         Destroy(transform.parent.gameObject, 0.6f);

@@ -35,7 +35,7 @@ public class DirectDamageCard : ScriptedCard
         if (DamageOverTimeTurns > 0)
         {
             DamageOverTimeTurns--;
-            FindObjectOfType<LifeManager>().DeductHealth(Owner == Manager.Turn.PlayerTurn ? Manager.Turn.EnemyTurn : Manager.Turn.PlayerTurn, DamageOverTimeAmount);
+            FindObjectOfType<LifeManager>().DeductHealth(Owner == Manager.Turn.PlayerTurn ? Manager.Turn.ComputerTurn : Manager.Turn.PlayerTurn, DamageOverTimeAmount);
 
             if (DamageOverTimeSound != null)
             {
@@ -62,7 +62,7 @@ public class DirectDamageCard : ScriptedCard
 
         if (DamageAmount > 0)
         {
-            FindObjectOfType<LifeManager>().DeductHealth(By == Manager.Turn.PlayerTurn ? Manager.Turn.EnemyTurn : Manager.Turn.PlayerTurn, DamageAmount);
+            FindObjectOfType<LifeManager>().DeductHealth(By == Manager.Turn.PlayerTurn ? Manager.Turn.ComputerTurn : Manager.Turn.PlayerTurn, DamageAmount);
             ShakeCard();
         }
 

@@ -282,7 +282,7 @@ public class DraggableCard : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
                     // CultistCreature instead of Creature.
                     if(GetComponent<CardProperties>().Card.Name != "Cultist" )
                     {
-                        FindObjectOfType<LifeManager>().DeductHealth(GetComponent<CardProperties>().Card.ScriptPrefab.GetComponent<Creature>().Owner == Manager.Turn.PlayerTurn ? Manager.Turn.EnemyTurn : Manager.Turn.PlayerTurn, GetComponent<CardProperties>().Card.Attack);
+                        FindObjectOfType<LifeManager>().DeductHealth(GetComponent<CardProperties>().Card.ScriptPrefab.GetComponent<Creature>().Owner == Manager.Turn.PlayerTurn ? Manager.Turn.ComputerTurn : Manager.Turn.PlayerTurn, GetComponent<CardProperties>().Card.Attack);
                         // Each hit spends one attack, so one attack allows only one hit per battle
                         // phase.
                         attacksperturn -= 1;
@@ -290,7 +290,7 @@ public class DraggableCard : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
                     }
                     else
                     {
-                        FindObjectOfType<LifeManager>().DeductHealth(GetComponent<CardProperties>().Card.ScriptPrefab.GetComponent<CultistCreature>().Owner == Manager.Turn.PlayerTurn ? Manager.Turn.EnemyTurn : Manager.Turn.PlayerTurn, GetComponent<CardProperties>().Card.Attack);
+                        FindObjectOfType<LifeManager>().DeductHealth(GetComponent<CardProperties>().Card.ScriptPrefab.GetComponent<CultistCreature>().Owner == Manager.Turn.PlayerTurn ? Manager.Turn.ComputerTurn : Manager.Turn.PlayerTurn, GetComponent<CardProperties>().Card.Attack);
                         attacksperturn -= 1;
 
                     }

@@ -14,7 +14,7 @@ public class ManaCost : MonoBehaviour
         mana = transform.parent.GetComponent<CardProperties>().Card.Level;
         transform.GetChild(1).GetComponent<Text>().text = mana.ToString();
 
-        if (transform.parent.GetComponent<CardProperties>().Card.Type == Card.CardType.Sentient)
+        if (transform.parent.GetComponent<CardProperties>().Card.Type == Card.CardType.Monster)
         {
             attack = transform.parent.GetComponent<CardProperties>().Card.Attack;
             defence = transform.parent.GetComponent<CardProperties>().Card.Defence;
@@ -24,7 +24,7 @@ public class ManaCost : MonoBehaviour
         }
         else
         {
-            // Only Sentient cards show attack and defence.
+            // Only Monster cards show attack and defence.
             transform.GetChild(2).GetComponent<Text>().enabled = false;
             transform.GetChild(3).GetComponent<Text>().enabled = false;
         }

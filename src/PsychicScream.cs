@@ -34,7 +34,7 @@ public class PsychicScream : ScriptedCard
     {
         yield return new WaitForSeconds(0.2f);
         // The discard always targets the caster's opponent.
-        Turn Target = By == Turn.PlayerTurn ? Turn.EnemyTurn : Turn.PlayerTurn;
+        Turn Target = By == Turn.PlayerTurn ? Turn.ComputerTurn : Turn.PlayerTurn;
         FindObjectOfType<Manager>().OnForceDiscard.Invoke(Target, -1);
     }
 
