@@ -9,8 +9,8 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        public const double FrameTime = 1 / 30.0;
-        public static double time;
+        const double FrameTime = 1 / 30.0;
+        static double time;
         static int frame;
         /// <summary>Index of the loaded scene, -1 before the first load.</summary>
         public static int scene = -1;
