@@ -119,13 +119,11 @@ public static class Scenes
     {
         var database = new CardDatabase();
         var creature = Script<Creature>();
-        creature.Owner = Turn.PlayerTurn;
         creature.MrSandmanSound = Clip("Mr Sandman");
         creature.DinosaurSound = Clip("Dinosaur Roar");
         creature.IceCubeFishSound = Clip("Ice Cube Fish");
         creature.ElfKnightSound = Clip("Elf Knight");
         var cultist = Script<CultistCreature>();
-        cultist.Owner = Turn.PlayerTurn;
         cultist.CultistSound = Clip("Cultist Chant");
         var fireball = Script<DirectDamageCard>();
         fireball.DamageAmount = 3;

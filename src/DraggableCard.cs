@@ -244,7 +244,7 @@ public class DraggableCard : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
         Vector3 initPos = gameObject.transform.position;
         Vector3 curPos = new Vector3(Input.mousePosition.x, Input.mousePosition.y, Input.mousePosition.z);
 
-        if (InBattlefield && gameObject.GetComponent<CardProperties>().Card.Type == Card.CardType.Monster && man.CurrentPhase == Manager.Phases.BattlePhase && attacksperturn > 0)
+        if (InBattlefield && gameObject.GetComponent<CardProperties>().Card.Type == Card.CardType.Monster && man.CurrentPhase == Manager.Phases.BattlePhase && attacksperturn > 0 && man.CurrentTurn == Manager.Turn.PlayerTurn)
         {
             
             // While the button is held, the arrow stretches from the card to the pointer. On
@@ -282,7 +282,7 @@ public class DraggableCard : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
                     // CultistCreature instead of Creature.
                     if(GetComponent<CardProperties>().Card.Name != "Cultist" )
                     {
-                        FindObjectOfType<LifeManager>().DeductHealth(GetComponent<CardProperties>().Card.ScriptPrefab.GetComponent<Creature>().Owner == Manager.Turn.PlayerTurn ? Manager.Turn.ComputerTurn : Manager.Turn.PlayerTurn, GetComponent<CardProperties>().Card.Attack);
+                        FindObjectOfType<LifeManager>().DeductHealth(GetComponentInChildren<Creature>().Owner == Manager.Turn.PlayerTurn ? Manager.Turn.ComputerTurn : Manager.Turn.PlayerTurn, GetComponent<CardProperties>().Card.Attack);
                         // Each hit spends one attack, so one attack allows only one hit per battle
                         // phase.
                         attacksperturn -= 1;
@@ -290,7 +290,7 @@ public class DraggableCard : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
                     }
                     else
                     {
-                        FindObjectOfType<LifeManager>().DeductHealth(GetComponent<CardProperties>().Card.ScriptPrefab.GetComponent<CultistCreature>().Owner == Manager.Turn.PlayerTurn ? Manager.Turn.ComputerTurn : Manager.Turn.PlayerTurn, GetComponent<CardProperties>().Card.Attack);
+                        FindObjectOfType<LifeManager>().DeductHealth(GetComponentInChildren<CultistCreature>().Owner == Manager.Turn.PlayerTurn ? Manager.Turn.ComputerTurn : Manager.Turn.PlayerTurn, GetComponent<CardProperties>().Card.Attack);
                         attacksperturn -= 1;
 
                     }

@@ -33,7 +33,7 @@ public class Hand : MonoBehaviour
 
     void OnForceDiscard(Manager.Turn target, int number)
     {
-        if(target == Manager.Turn.PlayerTurn) // For Player
+        if(target == Turn) // For this hand's side
         {
             if(number == -1)
             {

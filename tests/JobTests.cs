@@ -134,12 +134,16 @@ public class JobTests
     [Fact]
     public void A_creature_attacks_the_enemy_once_a_turn_after_a_draw_phase()
     {
-        Duel("Elf Knight");
+        var manager = Duel("Elf Knight");
         Do("click Draw");
         Cast("Elf Knight");
         Do("click Battle", "drag Battlefield/0 Enemy");
         Assert.Equal(30, Life(Turn.ComputerTurn));
-        Do("click Main 2", "click End Turn", "click Pass", "wait 5", "click Draw", "click Battle");
+        Do("click Main 2", "click End Turn", "click Pass");
+        while (manager.CurrentTurn != Turn.ComputerTurn || manager.CurrentPhase != Phases.BattlePhase) Engine.RunFrame();
+        Do("drag Battlefield/0 Enemy");
+        Assert.Equal(30, Life(Turn.ComputerTurn));
+        Do("wait 5", "click Draw", "click Battle");
         var knight = Area("Battlefield").GetChild(0);
         Assert.True(knight.GetComponent<Outline>().enabled);
         Do("drag Battlefield/0 Battlefield");

@@ -115,6 +115,15 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
         public string tag => gameObject.tag;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
+
+        /// <summary>This object's T, else the first in its active children, depth first.</summary>
+        public T GetComponentInChildren<T>()
+        {
+            if (GetComponent<T>() is T own) return own;
+            foreach (var child in transform.children)
+                if (child.gameObject.activeInHierarchy && child.GetComponentInChildren<T>() is T found) return found;
+            return default;
+        }
     }
 
     public class Transform : Component
