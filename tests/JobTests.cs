@@ -10,7 +10,7 @@ using Xunit;
 using static Manager;
 using static Play;
 
-/// <summary>One test for each job in shared/JOBS.md, in its order.</summary>
+/// <summary>One test for each thing the game lets a player do.</summary>
 public class JobTests
 {
     static string Heard(Action play)
